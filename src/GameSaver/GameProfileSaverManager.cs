@@ -74,7 +74,6 @@ namespace GameFramework.GameSaver
                 m_SavingData = new GameProfileInfo();
 
                 m_Name = m_ProfileType.Name;
-                m_UniqueName = m_Name;
                 m_SavingInterval = DefaultSavingInterval;
                 m_Ignored = false;
 
@@ -99,6 +98,8 @@ namespace GameFramework.GameSaver
                         break;
                     }
                 }
+
+                m_UniqueName = m_Name;
 
                 // Not loaded means Update does not autosave. The server version is reset to
                 // unknown.

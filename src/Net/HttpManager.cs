@@ -262,7 +262,7 @@ namespace GameFramework.Net
             private event GameFrameworkFunc<string,Dictionary<string,string>, byte[], int> m_AddWebRequestDelegate;
 
             // http服务器的ip或者域名
-            private string m_BaseUrl = "http://localhost:8360";
+            private string m_BaseUrl = "http://localhost:8360/";
 
             //服务器返回的文本的语言
             private string m_AcceptLanguage = "zh";
@@ -293,8 +293,7 @@ namespace GameFramework.Net
                 m_Disposed = false;
                 m_MessageQueue = new Queue<IRequestMessage>();
                 m_Headers = new Dictionary<string, string>();
-                // These headers are shared by every request and set only here. Changing
-                // AcceptLanguage later does not update the accept-language header.
+                // These headers are shared by every request.
                 m_Headers["Content-Type"] = m_ContentType;
                 m_Headers["accept-language"] = m_AcceptLanguage;
                 jwt = "";
@@ -348,6 +347,7 @@ namespace GameFramework.Net
                 set
                 {
                     m_AcceptLanguage = value;
+                    m_Headers["accept-language"] = value;
                 }
             }
 

@@ -1,0 +1,15 @@
+namespace GameFramework
+{
+    /// <summary>
+    /// 封装一个方法，该方法具有三个参数，并返回 TResult 参数所指定的类型的值。
+    /// </summary>
+    /// <typeparam name="T1">此委托封装的方法的第一个参数的类型。</typeparam>
+    /// <typeparam name="T2">此委托封装的方法的第二个参数的类型。</typeparam>
+    /// <typeparam name="T3">此委托封装的方法的第三个参数的类型。</typeparam>
+    /// <typeparam name="TResult">此委托封装的方法的返回值类型。</typeparam>
+    /// <param name="arg1">此委托封装的方法的第一个参数。</param>
+    /// <param name="arg2">此委托封装的方法的第二个参数。</param>
+    /// <param name="arg3">此委托封装的方法的第三个参数。</param>
+    /// <returns>此委托封装的方法的返回值。</returns>
+    public delegate TResult GameFrameworkFunc<in T1, in T2, in T3, out TResult>(T1 arg1, T2 arg2, T3 arg3);
+}
