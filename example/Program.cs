@@ -49,6 +49,9 @@ namespace GameFramework.Example
         public string fieldValue;
     }
 
+    /// <summary>
+    /// 登录回答的处理函数，把回答交给存档管理器的 OnLogin。
+    /// </summary>
     [MessageHandler("user/login")]
     public class LoginHandler : ResponsetHandlerBase
     {
@@ -60,6 +63,9 @@ namespace GameFramework.Example
         }
     }
 
+    /// <summary>
+    /// 加载存档回答的处理函数，把回答交给存档管理器的 OnGameLoad。
+    /// </summary>
     [MessageHandler("game/load")]
     public class GameLoadHandler : ResponsetHandlerBase
     {
@@ -70,6 +76,9 @@ namespace GameFramework.Example
         }
     }
 
+    /// <summary>
+    /// 上传存档回答的处理函数，把回答交给存档管理器的 OnSetField。
+    /// </summary>
     [MessageHandler("game/setField")]
     public class SetFieldHandler : ResponsetHandlerBase
     {
@@ -154,6 +163,9 @@ namespace GameFramework.Example
         }
     }
 
+    /// <summary>
+    /// 示例程序：扮演引擎，每帧轮询框架并发出排队的请求。
+    /// </summary>
     public static class Program
     {
         public static bool Confirmed = false;
