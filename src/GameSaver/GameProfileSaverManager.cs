@@ -314,6 +314,8 @@ namespace GameFramework.GameSaver
                 }
                 catch (Exception e)
                 {
+                    // 清除哈希值，下次保存时重新写入本地存档。
+                    m_SavingData.Hash = null;
                     Log.Warning(e.Message);
                 }
             }
