@@ -766,13 +766,13 @@ namespace GameFramework.GameSaver
         /// <summary>
         /// 触发发送请求事件。
         /// </summary>
-        /// <param name="filedName"></param>
+        /// <param name="fieldName"></param>
         /// <param name="fieldValue"></param>
-        private void SendSetField(string filedName, string fieldValue)
+        private void SendSetField(string fieldName, string fieldValue)
         {
             if (m_SendSetFieldRequest != null)
             {
-                m_SendSetFieldRequest(filedName, fieldValue);
+                m_SendSetFieldRequest(fieldName, fieldValue);
             }
         }
     }

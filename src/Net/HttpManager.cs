@@ -536,10 +536,10 @@ namespace GameFramework.Net
                 // Every failure is reported to handlers as an ordinary response body with errno
                 // 600 and errmsg "Request Timeout", whatever the cause. Handlers therefore see one
                 // shape for both failures and timeouts.
-                ResponseMessage<object> reponseMsg = new ResponseMessage<object>(new object());
-                reponseMsg.errno = 600;
-                reponseMsg.errmsg = "Request Timeout";
-                FireResponse(requestMessage, reponseMsg.SerializeToString());
+                ResponseMessage<object> responseMsg = new ResponseMessage<object>(new object());
+                responseMsg.errno = 600;
+                responseMsg.errmsg = "Request Timeout";
+                FireResponse(requestMessage, responseMsg.SerializeToString());
                 Log.Debug("OnWebRequestFailure Timeout");
                 EnterState(StateType.ProcessDone);
             }
@@ -584,7 +584,7 @@ namespace GameFramework.Net
                         // Real elapsed time is used, so the timeouts do not follow game time
                         // scaling or pausing.
                         m_SendRequestElapseSeconds += realElapseSeconds;
-                        if (CheckSendingTimtout())
+                        if (CheckSendingTimeout())
                         {
                             EnterState(StateType.SendingTimeout);
                         }
@@ -644,11 +644,11 @@ namespace GameFramework.Net
                     {
                         requestMessage = m_MessageQueue.Dequeue();
                     }
-                    ResponseMessage<object> reponseMsg = new ResponseMessage<object>(new object());
+                    ResponseMessage<object> responseMsg = new ResponseMessage<object>(new object());
 
-                    reponseMsg.errno = 600;
-                    reponseMsg.errmsg = "Request Timeout";
-                    FireResponse(requestMessage, reponseMsg.SerializeToString());
+                    responseMsg.errno = 600;
+                    responseMsg.errmsg = "Request Timeout";
+                    FireResponse(requestMessage, responseMsg.SerializeToString());
                     Log.Debug("ProcessTimeout");
                 }
                 EnterState(StateType.ProcessDone);
@@ -698,7 +698,7 @@ namespace GameFramework.Net
             /// 判断消息发送是否超时
             /// </summary>
             /// <returns>是否超时</returns>
-            private bool CheckSendingTimtout()
+            private bool CheckSendingTimeout()
             {
                 if (m_State != StateType.Sending)
                 {
