@@ -5,7 +5,7 @@ namespace GameFramework.Resource
     /// </summary>
     public sealed class LoadAssetsCallbacks
     {
-        private readonly LoadAssetsFinishCallback m_LoadAssetSuccessCallback;
+        private readonly LoadAssetsFinishCallback m_LoadAssetsFinishCallback;
         private readonly LoadAssetsUpdateCallback m_LoadAssetsUpdateCallback;
         /// <summary>
         /// 初始化加载资源回调函数集的新实例。
@@ -18,14 +18,14 @@ namespace GameFramework.Resource
         /// <summary>
         /// 初始化加载资源回调函数集的新实例。
         /// </summary>
-        /// <param name="LoadAssetsFinishCallback">加载资源成功回调函数。</param>
-        /// <param name="LoadAssetsUpdateCallback">加载资源更新进度回调函数。</param>
-        public LoadAssetsCallbacks(LoadAssetsFinishCallback LoadAssetsFinishCallback, LoadAssetsUpdateCallback LoadAssetsUpdateCallback)
+        /// <param name="loadAssetsFinishCallback">加载资源成功回调函数。</param>
+        /// <param name="loadAssetsUpdateCallback">加载资源更新进度回调函数。</param>
+        public LoadAssetsCallbacks(LoadAssetsFinishCallback loadAssetsFinishCallback, LoadAssetsUpdateCallback loadAssetsUpdateCallback)
         {
             // Either callback may be null. The single-argument constructor always passes null for
             // the update callback, so callers must check before invoking it.
-            m_LoadAssetSuccessCallback = LoadAssetsFinishCallback;
-            m_LoadAssetsUpdateCallback = LoadAssetsUpdateCallback;
+            m_LoadAssetsFinishCallback = loadAssetsFinishCallback;
+            m_LoadAssetsUpdateCallback = loadAssetsUpdateCallback;
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace GameFramework.Resource
         {
             get
             {
-                return m_LoadAssetSuccessCallback;
+                return m_LoadAssetsFinishCallback;
             }
         }
 

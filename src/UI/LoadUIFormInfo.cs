@@ -24,7 +24,7 @@ namespace GameFramework.UI
         /// The caller's list is stored as passed, not copied, so later changes the caller makes
         /// show through AssetsName.
         /// </summary>
-        private List<string> m_assetsName;
+        private List<string> m_AssetsName;
         /// <summary>
         /// loadState defaults to None, so callers that omit it start with no load progress
         /// recorded.
@@ -39,7 +39,7 @@ namespace GameFramework.UI
             m_UserData = userData;
             m_UserType = type;
             m_LoadState = loadState;
-            m_assetsName = assetsName;
+            m_AssetsName = assetsName;
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace GameFramework.UI
         {
             get
             {
-                return m_assetsName;
+                return m_AssetsName;
             }
         }
 
