@@ -65,8 +65,7 @@ namespace GameFramework.Net
             // channel are not delivered.
             foreach (KeyValuePair<string, HttpChannel> httpChannel in m_HttpChannels)
             {
-                HttpChannel tmp = httpChannel.Value;
-                tmp.Shutdown();
+                httpChannel.Value.Shutdown();
             }
 
             m_HttpChannels.Clear();
@@ -458,7 +457,7 @@ namespace GameFramework.Net
 
             public void OnWebRequestStart(object sender, GameFrameworkEventArgs e)
             {
-                GameFramework.WebRequest.WebRequestStartEventArgs ne = (GameFramework.WebRequest.WebRequestStartEventArgs)e;
+                WebRequestStartEventArgs ne = (WebRequestStartEventArgs)e;
                 // Only the head request can be in flight. Events with any other serial id belong
                 // to another channel or to an earlier send.
                 if (!(m_MessageQueue.Count > 0))
@@ -483,7 +482,7 @@ namespace GameFramework.Net
             /// <param name="e"></param>
             public void OnWebRequestSuccess(object sender, GameFrameworkEventArgs e)
             {
-                GameFramework.WebRequest.WebRequestSuccessEventArgs ne = (GameFramework.WebRequest.WebRequestSuccessEventArgs)e;
+                WebRequestSuccessEventArgs ne = (WebRequestSuccessEventArgs)e;
                 if (!(m_MessageQueue.Count > 0))
                 {
                     return;
@@ -519,7 +518,7 @@ namespace GameFramework.Net
             public void OnWebRequestFailure(object sender, GameFrameworkEventArgs e)
             {
                 
-                GameFramework.WebRequest.WebRequestFailureEventArgs ne = (GameFramework.WebRequest.WebRequestFailureEventArgs)e;
+                WebRequestFailureEventArgs ne = (WebRequestFailureEventArgs)e;
                 if (!(m_MessageQueue.Count > 0))
                 {
                     return;
@@ -537,7 +536,7 @@ namespace GameFramework.Net
                 // 600 and errmsg "Request Timeout", whatever the cause. Handlers therefore see one
                 // shape for both failures and timeouts.
                 ResponseMessage<object> responseMsg = new ResponseMessage<object>(new object());
-                responseMsg.errno = 600;
+                responseMsg.errno = (int)HttpErrorCode.ERROR_REQUEST_TIMEOUT;
                 responseMsg.errmsg = "Request Timeout";
                 FireResponse(requestMessage, responseMsg.SerializeToString());
                 Log.Debug("OnWebRequestFailure Timeout");
@@ -646,7 +645,7 @@ namespace GameFramework.Net
                     }
                     ResponseMessage<object> responseMsg = new ResponseMessage<object>(new object());
 
-                    responseMsg.errno = 600;
+                    responseMsg.errno = (int)HttpErrorCode.ERROR_REQUEST_TIMEOUT;
                     responseMsg.errmsg = "Request Timeout";
                     FireResponse(requestMessage, responseMsg.SerializeToString());
                     Log.Debug("ProcessTimeout");
@@ -668,7 +667,6 @@ namespace GameFramework.Net
                 IRequestMessage msg = m_MessageQueue.Peek();
 
                 string url = string.Format("{0}{1}", BaseUrl, msg.GetURL());
-                string json = msg.SerializeToString();
                 // The body is the whole RequestMessage as JSON, jwt plus data, not the payload
                 // alone.
                 int serialID = AddWebRequest(url, m_Headers, msg.SerializeToArray());
